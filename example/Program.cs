@@ -1,7 +1,6 @@
 // The example host: stands in for the Unity scene (it creates and wires the objects) and for the
 // player's keyboard and mouse, read as typed commands.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;

@@ -32,7 +32,7 @@ public static class Program
         Head.bones_distance = .5f;
         Head.Tails = Enumerable.Range(1, 3).Select(i => Place(new GameObject("tail"), 0, .5f, -.5f * i).transform).ToList();
         Head.bones = Prefab(new GameObject("bones") { tag = "snake" });
-        Head.food = Prefab(Place(new GameObject("food") { tag = "food" }, -6, .5f, 20));
+        Head.food = Prefab(new GameObject("food") { tag = "food" });
         Place(new GameObject("food") { tag = "food" }, 0, .5f, 5);
         Head.on_eat = new UnityEvent();
         Head.image = new Texture { name = "menu" };

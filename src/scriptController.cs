@@ -116,8 +116,7 @@ public class scriptController : MonoBehaviour
             // pass that reaches them.
             GameObject bone = (GameObject)Instantiate(bones, new Vector3(999f, 999f, 999f), Quaternion.identity);
             Tails.Add(bone.transform);
-            Instantiate(food);
-            food.transform.position = pos;
+            Instantiate(food, pos, Quaternion.identity);
 
             on_eat.Invoke();
             score += 1;

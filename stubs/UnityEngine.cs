@@ -13,8 +13,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => PlayerLoop.Scene.Remove(obj as GameObject);
 
-        public static Object Instantiate(Object original) => Instantiate(original, ((GameObject)original).transform.position, Quaternion.identity);
-
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             var copy = new GameObject(original.name) { tag = ((GameObject)original).tag };

@@ -40,7 +40,7 @@ public class JobTests
         Assert.True(eaten);
         Assert.Equal(new[] { "score - 1" }, GUI.drawn);
         Assert.Equal("snake", Head.Tails[3].gameObject.tag);
-        Assert.Single(PlayerLoop.Scene, o => o.tag == "food");
+        Assert.Equal(.5f, Assert.Single(PlayerLoop.Scene, o => o.tag == "food").transform.position.y);
     }
 
     [Fact]

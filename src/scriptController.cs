@@ -46,7 +46,7 @@ public class scriptController : MonoBehaviour
             // the opposite edge and then advanced.
             if (_transform.position.z > 38.45f)
             {
-                forvard = new Vector3(_transform.position.x, _transform.position.y, -2.545781f);
+                forvard = new Vector3(_transform.position.x, _transform.position.y, -2.5f);
                 moveController(forvard+=_transform.forward * speed * Time.deltaTime);
             }
             else if (_transform.position.z < -2.5f)

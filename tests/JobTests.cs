@@ -28,6 +28,12 @@ public class JobTests
         Assert.Equal(1f, Head.gameObject.transform.forward.x, 4);
         Program.Command("run 100");
         Assert.Equal(-18.88f, HeadAt.x, 2);
+
+        Program.Load();
+        Head.speed = 2;
+        Head.gameObject.transform.position = new Vector3(0, .5f, 38.44f);
+        Program.Command("run 3");
+        Assert.Equal(-2.42f, HeadAt.z, 4);
     }
 
     [Fact]

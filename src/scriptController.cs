@@ -40,29 +40,23 @@ public class scriptController : MonoBehaviour
     {
         if (gameover == false)
         {
-            Vector3 forvard = new Vector3();
-
             // Only one wrap axis is handled per step; past an edge the head is placed just inside
             // the opposite edge and then advanced.
             if (_transform.position.z > 38.45f)
             {
-                forvard = new Vector3(_transform.position.x, _transform.position.y, -2.5f);
-                moveController(forvard+=_transform.forward * speed * Time.deltaTime);
+                moveController(new Vector3(_transform.position.x, _transform.position.y, -2.5f) + _transform.forward * speed * Time.deltaTime);
             }
             else if (_transform.position.z < -2.5f)
             {
-                forvard = new Vector3(_transform.position.x, _transform.position.y, 38.45f);
-                moveController(forvard += _transform.forward * speed * Time.deltaTime);
+                moveController(new Vector3(_transform.position.x, _transform.position.y, 38.45f) + _transform.forward * speed * Time.deltaTime);
             }
             else if (_transform.position.x < -19.87662f)
             {
-                forvard = new Vector3( 21.11915f, _transform.position.y, _transform.position.z);
-                moveController(forvard += _transform.forward * speed * Time.deltaTime);
+                moveController(new Vector3(21.11915f, _transform.position.y, _transform.position.z) + _transform.forward * speed * Time.deltaTime);
             }
             else if (_transform.position.x > 21.11915f)
             {
-                forvard = new Vector3(-19.87662f, _transform.position.y, _transform.position.z);
-                moveController(forvard += _transform.forward * speed * Time.deltaTime);
+                moveController(new Vector3(-19.87662f, _transform.position.y, _transform.position.z) + _transform.forward * speed * Time.deltaTime);
 
             }
             else moveController(_transform.position + _transform.forward * speed * Time.deltaTime);

@@ -78,11 +78,11 @@ public class scriptController : MonoBehaviour
     {
 
         // Compared against sqrMagnitude, so the distance is squared once, e.g. 0.5 gives 0.25.
-        float deltr = bones_distance * bones_distance;
+        float sqrDistance = bones_distance * bones_distance;
         Vector3 prevDest = _transform.position;
         foreach (Transform t in Tails)
         {
-            if ((t.position - prevDest).sqrMagnitude > deltr)
+            if ((t.position - prevDest).sqrMagnitude > sqrDistance)
             {
                 Vector3 swap = t.position;
                 t.position = prevDest;

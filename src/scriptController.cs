@@ -150,13 +150,13 @@ public class scriptController : MonoBehaviour
                 menu.SetActive(true);
                 gameObject.SetActive(false);
             }
-            // Removing a segment shifts later entries down, so i is decremented to recheck the
-            // same index.
             if (GUI.Button(new Rect(((Screen.width / 2) - (250/2)), Screen.height / 2 + ((300 / 2) + 50), 250, 50), "Play Again"))
             {
                 gameover = false;
                 score = 0;
 
+                // Removing a segment shifts later entries down, so i is decremented to recheck the
+                // same index.
                 for (var i = 0; i < Tails.Count; i++)
                 {
                     if (Tails[i].gameObject.tag == "snake")

@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// One test a job, through the example host's scene and the stand-in's frames.
-public class JobTests
+// The game played through the example host's scene and the stand-in's frames.
+public class GameTests
 {
     static scriptController Head => Program.Head;
     static Vector3 HeadAt => Head.gameObject.transform.position;

@@ -108,7 +108,7 @@ public class scriptController : MonoBehaviour
             Destroy(collision.gameObject);
             // New bones spawn far off the board and move into place on the next moveController
             // pass that reaches them.
-            GameObject bone = (GameObject)Instantiate(bones, new Vector3(999f, 999f, 999f), Quaternion.identity);
+            GameObject bone = Instantiate(bones, new Vector3(999f, 999f, 999f), Quaternion.identity);
             Tails.Add(bone.transform);
             Instantiate(food, pos, Quaternion.identity);
 

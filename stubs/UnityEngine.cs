@@ -13,11 +13,11 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => PlayerLoop.Scene.Remove(obj as GameObject);
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            var copy = new GameObject(original.name) { tag = ((GameObject)original).tag };
+            var copy = new GameObject(original.name) { tag = (original as GameObject).tag };
             copy.transform.position = position;
-            return copy;
+            return copy as T;
         }
     }
 
